@@ -1,0 +1,16 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace LOOP.Controls.Web.UI.Resources
+{
+	/// <summary>
+	/// Holds the namespace that the embedded script resource names are built under.
+	/// </summary>
+	public class Resources :System.Web.UI.WebControls.WebControl
+	{
+		public Resources()
+        {
+        }
+	}
+}
