@@ -45,10 +45,14 @@ namespace LOOP.Controls.Web.UI
 			else
 				this.Attributes.Add("onclick","CheckEventSingle('"+this.ID+"')");
 
-			// Nodes built during data binding are held in a detached root node. Adding a child to
-			// Nodes removes it from that root, so the loop ends once the root is empty.
+			// Nodes built during data binding are held in a detached root node. Each child is taken
+			// out of that root before it is added to Nodes, so the loop ends once the root is empty.
 			while (node.ChildNodes.Count>0)
-				Nodes.Add(node.ChildNodes[0]);
+			{
+				TreeNode child=node.ChildNodes[0];
+				node.ChildNodes.Remove(child);
+				Nodes.Add(child);
+			}
 		}
 
 		protected override void OnDataBinding(EventArgs e)
