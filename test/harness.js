@@ -1,0 +1,55 @@
+// Starts a site through example/run on free local ports, stops it with all it started, and
+// opens pages in Debian's Chromium.
+const { spawn } = require("node:child_process");
+const net = require("node:net");
+const path = require("node:path");
+const { chromium } = require("playwright-core");
+
+function freePort()
+{
+	return new Promise((resolve) =>
+	{
+		const server = net.createServer().listen(0, "127.0.0.1", () =>
+		{
+			const port = server.address().port;
+			server.close(() => resolve(port));
+		});
+	});
+}
+
+// site: the folder to serve, the example when not given.
+async function startSite(site)
+{
+	const port = await freePort();
+	const env = { ...process.env, PORT: port, FCGI_PORT: await freePort() };
+	const child = spawn(path.join(__dirname, "..", "example", "run"), site ? [site] : [], { env, detached: true, stdio: ["ignore", "ignore", "inherit"] });
+	const exited = new Promise((resolve) => child.on("exit", resolve));
+	const url = `http://127.0.0.1:${port}/`;
+	// The first request compiles the page.
+	for (let i = 0; i < 180; i++)
+	{
+		if (child.exitCode != null)
+			throw new Error("example/run ended with " + child.exitCode);
+		const response = await fetch(url).catch(() => null);
+		if (response && response.ok)
+			break;
+		await new Promise((resolve) => setTimeout(resolve, 1000));
+	}
+	async function stop()
+	{
+		try
+		{
+			process.kill(-child.pid, "SIGTERM");
+		}
+		catch {}
+		await exited;
+	}
+	return { url, stop };
+}
+
+function launchChromium()
+{
+	return chromium.launch({ executablePath: "/usr/bin/chromium", args: ["--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run", "--disable-background-networking", "--disable-component-update", "--disable-sync"] });
+}
+
+module.exports = { startSite, launchChromium };
