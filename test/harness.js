@@ -25,16 +25,6 @@ async function startSite(site)
 	const child = spawn(path.join(__dirname, "..", "example", "run"), site ? [site] : [], { env, detached: true, stdio: ["ignore", "ignore", "inherit"] });
 	const exited = new Promise((resolve) => child.on("exit", resolve));
 	const url = `http://127.0.0.1:${port}/`;
-	// The first request compiles the page.
-	for (let i = 0; i < 180; i++)
-	{
-		if (child.exitCode != null)
-			throw new Error("example/run ended with " + child.exitCode);
-		const response = await fetch(url).catch(() => null);
-		if (response && response.ok)
-			break;
-		await new Promise((resolve) => setTimeout(resolve, 1000));
-	}
 	async function stop()
 	{
 		try
@@ -43,6 +33,20 @@ async function startSite(site)
 		}
 		catch {}
 		await exited;
+	}
+	// The first request compiles the page.
+	const deadline = Date.now() + 120000;
+	for (;;)
+	{
+		if (child.exitCode != null || Date.now() > deadline)
+		{
+			await stop();
+			throw new Error("the site did not start: " + (site || "example"));
+		}
+		const response = await fetch(url, { signal: AbortSignal.timeout(60000) }).catch(() => null);
+		if (response && response.ok)
+			break;
+		await new Promise((resolve) => setTimeout(resolve, 1000));
 	}
 	return { url, stop };
 }
