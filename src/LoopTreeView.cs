@@ -53,6 +53,7 @@ namespace LOOP.Controls.Web.UI
 				node.ChildNodes.Remove(child);
 				Nodes.Add(child);
 			}
+			base.OnLoad(e);
 		}
 
 		protected override void OnDataBinding(EventArgs e)
@@ -114,7 +115,7 @@ namespace LOOP.Controls.Web.UI
 				// The node name is HTML-encoded and a hidden input carrying the node value is
 				// appended, so each node posts its value under the control's ID plus "_value".
 				childNode.Text=HttpUtility.HtmlEncode(dr["NodeName"].ToString())+string.Format(hidden,HttpUtility.HtmlAttributeEncode(childNode.Value));
-				if (dr["NodeUrl"]!=null)
+				if (dt.Columns["NodeUrl"]!=null && !dr.IsNull("NodeUrl"))
 					childNode.NavigateUrl=dr["NodeUrl"].ToString();
 				// The rows are compared as text, so a node becomes a child wherever its
 				// NodeParentId equals this node's value. A row that names itself as parent

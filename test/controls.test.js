@@ -151,11 +151,13 @@ test("trees show the bound nodes, also after a postback", async () =>
 	}
 });
 
-test("tree binding needs all four columns, and level 1 binds the top level only", async () =>
+test("tree binding needs all four columns, level 1 binds the top level only, NodeUrl may be missing", async () =>
 {
 	await page.goto(rules.url);
 	assert.strictEqual((await page.textContent("#Missing")).trim(), "Before");
 	assert.deepStrictEqual(await nodes("Level"), [[1, "Top", "1", ""]]);
+	assert.deepStrictEqual(await nodes("NoUrl"), [[0, "Top", "1", ""], [1, "Child", "2", ""]]);
+	assert.strictEqual(await page.textContent("#Loaded"), "Loaded 1");
 });
 
 test("multi tree: a node's box sets every box under it", async () =>

@@ -34,7 +34,8 @@ async function startSite(site)
 		catch {}
 		await exited;
 	}
-	// The first request compiles the page.
+	// The first request compiles the page. nginx answers 502 until the Mono server listens; a
+	// page's own error is left to the tests.
 	const deadline = Date.now() + 120000;
 	for (;;)
 	{
@@ -44,7 +45,7 @@ async function startSite(site)
 			throw new Error("the site did not start: " + (site || "example"));
 		}
 		const response = await fetch(url, { signal: AbortSignal.timeout(60000) }).catch(() => null);
-		if (response && response.ok)
+		if (response && response.status < 502)
 			break;
 		await new Promise((resolve) => setTimeout(resolve, 1000));
 	}

@@ -3,7 +3,8 @@
 <%@ Import Namespace="System.Data" %>
 <script runat="server">
 	// The tests' page for the binding rules: Missing keeps its one node through four bindings,
-	// each to a table lacking one column, and Level gets the top level only.
+	// each to a table lacking one column, Level gets the top level only, and NoUrl binds a
+	// table without NodeUrl and reports its nodes from its own Load event.
 	protected void Page_Load(object sender,EventArgs e)
 	{
 		Missing.Nodes.Add(new TreeNode("Before"));
@@ -17,6 +18,15 @@
 		TreeNode root=new TreeNode("Root");
 		Level.DataTable_To_TreeNode(Table(),root,"0",1);
 		Level.Nodes.Add(root);
+		DataTable noUrl=Table();
+		noUrl.Columns.Remove("NodeUrl");
+		NoUrl.DataSource=noUrl;
+		NoUrl.DataBind();
+	}
+
+	protected void NoUrl_Load(object sender,EventArgs e)
+	{
+		Loaded.Text="Loaded "+NoUrl.Nodes.Count;
 	}
 
 	DataTable Table()
@@ -34,6 +44,8 @@
 	<form runat="server">
 		<loop:LoopTreeView ID="Missing" runat="server" />
 		<loop:LoopTreeView ID="Level" runat="server" />
+		<loop:LoopTreeView ID="NoUrl" runat="server" OnLoad="NoUrl_Load" />
+		<asp:Label ID="Loaded" runat="server" />
 	</form>
 </body>
 </html>
