@@ -331,8 +331,7 @@ namespace LOOP.Controls.Web.UI
 			}
 
 			//引发PagerClick事件
-			EventArgs e=EventArgs.Empty;
-			OnPagerClick(e);
+			OnPagerClick(EventArgs.Empty);
 		}
 		#endregion
 
