@@ -1,4 +1,4 @@
-// The controls' jobs (../shared/PROJECT.md) as a user of the example page sees them in Chromium.
+// The controls as a user of the example page sees them in Chromium.
 const { test, before, after, beforeEach, afterEach } = require("node:test");
 const assert = require("node:assert");
 const path = require("node:path");
